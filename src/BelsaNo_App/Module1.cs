@@ -44,10 +44,11 @@ namespace gSendMail
                     return;
                 }
 
-                var client = new System.Net.Mail.SmtpClient();
-                client.Host = args[0];
-                client.Send(args[2], args[1], args[3], args[4]); // メール送信 (送信元,送信先,件名,本文)
-                client.Dispose();
+                using (var client = new System.Net.Mail.SmtpClient())
+                {
+                    client.Host = args[0];
+                    client.Send(args[2], args[1], args[3], args[4]); // メール送信 (送信元,送信先,件名,本文)
+                }
             }
             catch (Exception ex)
             {
