@@ -23,8 +23,7 @@ namespace gSendMail
                 }
 
                 var text = "";
-                int loopTo = checked(args.Count() - 1);
-                for (int i = 1; i <= loopTo; i++)
+                for (int i = 1; i < args.Length; i++)
                 {
                     Console.WriteLine(args[i]);
                     text = text + args[i] + " ";
@@ -34,8 +33,7 @@ namespace gSendMail
                 args = Strings.Split(text, ",");
                 for (int i = 0; i < args.Length; i++)
                 {
-                    text = args[i];
-                    Console.WriteLine(text);
+                    Console.WriteLine(args[i]);
                 }
 
                 if (args.Count() < 5)
@@ -53,8 +51,7 @@ namespace gSendMail
             catch (Exception ex)
             {
                 ProjectData.SetProjectError(ex);
-                var num = Information.Err().Number;
-                var message = num.ToString() + ":" + Information.Err().Description;
+                var message = Information.Err().Number.ToString() + ":" + Information.Err().Description;
                 message = message + "\r\nサーバ:" + args[0];
                 message = message + "\r\n宛　先:" + args[1];
                 message = message + "\r\n送信者:" + args[2];
