@@ -99,13 +99,13 @@ namespace gSendMail.My
                         {
                             if (inScopePrefixes != null && inScopeNs != null)
                             {
-                                for (int i = 0, loopTo = checked(inScopePrefixes.Length - 1); i <= loopTo; i++)
+                                for (int i = 0; i < inScopePrefixes.Length; i++)
                                 {
                                     string prefix = inScopePrefixes[i];
                                     var prefNs = inScopeNs[i];
                                     if (name.Equals(prefix))
                                     {
-                                        if ((object)ns == (object)prefNs)
+                                        if (ns == prefNs)
                                             curr.Remove();
                                         curr = null;
                                         break;
@@ -117,16 +117,16 @@ namespace gSendMail.My
                             {
                                 if (attributes != null)
                                 {
-                                    for (int i = 0, loopTo1 = checked(attributes.Count - 1); i <= loopTo1; i++)
+                                    for (int i = 0; i < attributes.Count; i++)
                                     {
                                         var registeredAttribute = attributes[i];
-                                        string name1 = registeredAttribute.Name.LocalName;
-                                        var ns1 = registeredAttribute.Annotation<global::System.Xml.Linq.XNamespace>();
-                                        if (ns1 != null)
+                                        string registeredName = registeredAttribute.Name.LocalName;
+                                        var registeredNs = registeredAttribute.Annotation<global::System.Xml.Linq.XNamespace>();
+                                        if (registeredNs != null)
                                         {
-                                            if (name.Equals(name1))
+                                            if (name.Equals(registeredName))
                                             {
-                                                if ((object)ns == (object)ns1)
+                                                if (ns == registeredNs)
                                                     curr.Remove();
                                                 curr = null;
                                                 break;
