@@ -33,12 +33,12 @@ namespace Microsoft.VisualBasic
     {
         public int Number
         {
-            get { return CompilerServices.ProjectData.Error == null ? 0 : CompilerServices.ProjectData.Error.HResult; }
+            get { return CompilerServices.ProjectData.Error.HResult; }
         }
 
         public string Description
         {
-            get { return CompilerServices.ProjectData.Error == null ? "" : CompilerServices.ProjectData.Error.Message; }
+            get { return CompilerServices.ProjectData.Error.Message; }
         }
     }
 
